@@ -22,15 +22,15 @@ namespace Client_App.DBAPIFactory
             }
             private async Task<T> UpdateItemAsync<T>(DBModel dBModel, T item) where T : class
             {
-                await dBModel.Set<T>().Where(x => x.Equals(item)).ExecuteUpdateAsync(setters => setters.SetProperty(x => x, item));
+                dBModel.Set<T>().Update(item);
+                await dBModel.SaveChangesAsync();
                 return item;
             }
 
             private async Task<T> GetItemAsync<T>(DBModel dBModel, T item) where T : class
             {
-                // FirstAsync throws when no row matches, so a missing report surfaces as an
-                // exception rather than null.
-                return (await dBModel.Set<T>().Where(x => x.Equals(item)).FirstAsync())!;
+                // A missing report gives null.
+                return (await dBModel.Set<T>().Where(x => x.Equals(item)).FirstOrDefaultAsync())!;
             }
 
             private async Task<bool> AddItemAsync<T>(DBModel dBModel, T item) where T : class
@@ -82,7 +82,7 @@ namespace Client_App.DBAPIFactory
             }
             private async Task<bool> ExistItemAsync<T>(DBModel dBModel, T item) where T : class
             {
-                return item == (await dBModel.Set<T>().Where(x => x.Equals(item)).FirstAsync()); 
+                return item == (await dBModel.Set<T>().Where(x => x.Equals(item)).FirstOrDefaultAsync()); 
             }
             /// <summary>
             /// These explicit interface members pass each Report call to the matching generic

@@ -17,7 +17,7 @@ namespace Client_App.Commands.AsyncCommands.ExcelExport.Snk
         /// Выполняет асинхронный запрос к БД, отменяемый через CancellationToken.
         /// </summary>
         /// <param name="repsId">ID отчетного представления</param>
-        private async Task<List<ShortFormDTO>> GetFormList(int repsId, string formNum, SnkParamsDto snkParams, DateOnly firstSnkDate, DateOnly endSnkDate, DBModel db, CancellationTokenSource cts)
+        protected async Task<List<ShortFormDTO>> GetFormList(int repsId, string formNum, SnkParamsDto snkParams, DateOnly firstSnkDate, DateOnly endSnkDate, DBModel db, CancellationTokenSource cts)
         {
             // Every failure path returns null rather than an empty list, so callers must tell "no
             // matching acts" (empty list) apart from timeout, cancellation or error (null).
@@ -75,7 +75,7 @@ namespace Client_App.Commands.AsyncCommands.ExcelExport.Snk
                 {
                     // Second pass reloads full rows for the ids found above. The repair is
                     // left-joined to Forms1s and Forms1ps, so one repair can yield several rows,
-                    // one per joined form pair; nothing here removes those repeats.
+                    // one per joined form pair; only the first of them is kept below.
                     var formsList = await Task.Run(() => db.Repairs
                                                      .Where(r => id_firstFormList.Contains(r.Id))
                                                      .GroupJoin(db.Forms1s,
@@ -112,7 +112,7 @@ namespace Client_App.Commands.AsyncCommands.ExcelExport.Snk
                                                           DispatcherNumber = y.r.DispatcherNumber,
                                                           Affiliation = y.r.Affiliation.Name,
                                                           EKau = y.r.EKau.Name,
-                                                          DateWork = y.r.DateWork,
+                                                          DateWork = y.r.DateWork?.ToDateTime(TimeOnly.MinValue),
                                                           FileName = (y.r.FormType == "СкПВ-С" || (y.r.FormType == "СкВВ" && y.r.Psbuildings != null)) 
                                                                      ? y.r.FileName : (string?)null,
                                                           DefectStartDate = y.r.DefectStartDate,
@@ -126,9 +126,9 @@ namespace Client_App.Commands.AsyncCommands.ExcelExport.Snk
                                                                  .Where(item =>
                                                                  {
                                                                      // Acts whose number is not a number under invariant
-                                                                     // culture are dropped, so "12,5" is rejected while
-                                                                     // "12.5" and "1e3" pass, since NumberStyles.Any
-                                                                     // permits exponents and thousands separators.
+                                                                     // culture are dropped. NumberStyles.Any permits
+                                                                     // exponents and thousands separators, so "12.5" and
+                                                                     // "1e3" pass, and "12,5" reads as 125.
                                                                      if (!double.TryParse(item.FormNum.Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out var formNum))
                                                                      {
                                                                          return false;
@@ -139,6 +139,7 @@ namespace Client_App.Commands.AsyncCommands.ExcelExport.Snk
                                                                      // well.
                                                                      return formNum != 0;
                                                                  })
+                                                                 .DistinctBy(item => item.RepairId)
                                                                  .ToList();
 
                 // FormNum is parsed again as a double for sorting, so "10" sorts after "9" rather
