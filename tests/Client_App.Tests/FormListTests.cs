@@ -53,6 +53,8 @@ namespace Client_App.Tests
             Act(7, "abc", null, "9");
             Act(8, "0", null, "9");
             Act(9, "9", null);
+            db.Forms1s.Add(new Forms1 { _id = -1, RepairId = 1, FormNum = "9/2" });
+            db.Forms1ps.Add(new Forms1p { Forms1Id = -1, Date = new DateTime(2026, 1, 5) });
             db.SaveChanges();
             var snkParams = new SnkParamsDto { Doer = "A", EKau = ekau, DocType = docType.Id };
 

@@ -25,7 +25,7 @@ namespace Client_App.Commands.AsyncCommands.ExcelExport.Snk
             {
                 // В случае, если тип формы является повторным или нулевая корректировка - получаем список актов первички и корректировок
                 List<int> id_firstFormList;
-                    // First pass only collects repair ids; the numeric check on FormNum/FormNum1
+                    // First pass only collects form ids; the numeric check on FormNum/FormNum1
                     // cannot be translated to SQL, so it runs in memory after ToListAsync and is
                     // bounded by dbOpsTimeoutSec through WaitAsync.
                     id_firstFormList = await Task.Run(async () => (await db.Repairs
@@ -62,23 +62,23 @@ namespace Client_App.Commands.AsyncCommands.ExcelExport.Snk
                                                           && ((x.formGroup.FormNum == null || (!x.formGroup.FormNum.Trim().Contains("/") && !x.formGroup.FormNum.Trim().ToLower().Contains("special") && !x.formGroup.FormNum.Trim().ToLower().Contains("compl")))
                                                                   && (x.formGroup.FormNum1 == null || (!x.formGroup.FormNum1.Trim().Contains("/") && !x.formGroup.FormNum1.Trim().ToLower().Contains("special") && !x.formGroup.FormNum1.Trim().ToLower().Contains("compl")))) 
                                               )
-                                              .Select(x => new { x.r.Id, x.formGroup.FormNum, x.formGroup.FormNum1 })
+                                              .Select(x => new { x.formGroup._id, x.formGroup.FormNum, x.formGroup.FormNum1 })
                                               .ToListAsync(cts.Token)
                                               .WaitAsync(TimeSpan.FromSeconds(dbOpsTimeoutSec), cts.Token))
                                               .Where(x => (x.FormNum == null || double.TryParse(x.FormNum.Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out _))
                                                           && (x.FormNum1 == null || double.TryParse(x.FormNum1.Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out _)))
-                                              .Select(x => x.Id)
+                                              .Select(x => x._id)
                                               .Distinct()
                                               .ToList(), cts.Token);
 
                 if (id_firstFormList.Count > 0)
                 {
-                    // Second pass reloads full rows for the ids found above. The repair is
-                    // left-joined to Forms1s and Forms1ps, so one repair can yield several rows,
-                    // one per joined form pair; only the first of them is kept below.
+                    // Second pass reloads full rows for the forms found above. The repair is
+                    // joined to those forms and left-joined to their Forms1ps, so one repair can
+                    // yield several rows, one per joined form pair; only the first is kept below.
                     var formsList = await Task.Run(() => db.Repairs
-                                                     .Where(r => id_firstFormList.Contains(r.Id))
-                                                     .GroupJoin(db.Forms1s,
+                                                     .Where(r => db.Forms1s.Any(f => f.RepairId == r.Id && id_firstFormList.Contains(f._id)))
+                                                     .GroupJoin(db.Forms1s.Where(f => id_firstFormList.Contains(f._id)),
                                                                 r => r.Id,
                                                                 f => f.RepairId,
                                                                 (r, forms1Group) => new { r, forms1Group })
