@@ -49,20 +49,20 @@ namespace Client_App.Commands.AsyncCommands.ExcelExport.Snk
                                                          (r, forms1Group) => new { r, forms1Group })
                                               .SelectMany(
                                                   x => x.forms1Group.DefaultIfEmpty(),
-                                                  (x, formGroup) => new { x.r, formGroup })
+                                                  (x, form) => new { x.r, form })
                                               .GroupJoin(db.Forms1ps,
-                                                         x => x.formGroup._id,
+                                                         x => x.form._id,
                                                          p => p.Forms1Id,
-                                                         (x, forms1pGroup) => new { x.r, x.formGroup, forms1pGroup })
+                                                         (x, forms1pGroup) => new { x.r, x.form, forms1pGroup })
                                               .SelectMany(
                                                   x => x.forms1pGroup.DefaultIfEmpty(),
-                                                  (x, formpGroup) => new { x.r, x.formGroup, formpGroup })
-                                              .Where(x => x.formGroup != null 
-                                                          && (x.r.FormNum.Trim().ToLower() == formNum || x.formGroup.FormNum1.Trim().ToLower() == formNum || ((x.r.FormNum.Trim().ToLower().StartsWith("кс") && x.formGroup.FormType.Trim() == "АВ"))) 
-                                                          && ((x.formGroup.FormNum == null || (!x.formGroup.FormNum.Trim().Contains("/") && !x.formGroup.FormNum.Trim().ToLower().Contains("special") && !x.formGroup.FormNum.Trim().ToLower().Contains("compl")))
-                                                                  && (x.formGroup.FormNum1 == null || (!x.formGroup.FormNum1.Trim().Contains("/") && !x.formGroup.FormNum1.Trim().ToLower().Contains("special") && !x.formGroup.FormNum1.Trim().ToLower().Contains("compl")))) 
+                                                  (x, formP) => new { x.r, x.form, formP })
+                                              .Where(x => x.form != null 
+                                                          && (x.r.FormNum.Trim().ToLower() == formNum || x.form.FormNum1.Trim().ToLower() == formNum || ((x.r.FormNum.Trim().ToLower().StartsWith("кс") && x.form.FormType.Trim() == "АВ"))) 
+                                                          && ((x.form.FormNum == null || (!x.form.FormNum.Trim().Contains("/") && !x.form.FormNum.Trim().ToLower().Contains("special") && !x.form.FormNum.Trim().ToLower().Contains("compl")))
+                                                                  && (x.form.FormNum1 == null || (!x.form.FormNum1.Trim().Contains("/") && !x.form.FormNum1.Trim().ToLower().Contains("special") && !x.form.FormNum1.Trim().ToLower().Contains("compl")))) 
                                               )
-                                              .Select(x => new { x.formGroup._id, x.formGroup.FormNum, x.formGroup.FormNum1 })
+                                              .Select(x => new { x.form._id, x.form.FormNum, x.form.FormNum1 })
                                               .ToListAsync(cts.Token)
                                               .WaitAsync(TimeSpan.FromSeconds(dbOpsTimeoutSec), cts.Token))
                                               .Where(x => (x.FormNum == null || double.TryParse(x.FormNum.Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out _))
@@ -84,22 +84,21 @@ namespace Client_App.Commands.AsyncCommands.ExcelExport.Snk
                                                                 (r, forms1Group) => new { r, forms1Group })
                                                      .SelectMany(
                                                          x => x.forms1Group.DefaultIfEmpty(),
-                                                         (x, formGroup) => new { x.r, formGroup })
+                                                         (x, form) => new { x.r, form })
                                                      .GroupJoin(db.Forms1ps,
-                                                                x => x.formGroup._id,
+                                                                x => x.form._id,
                                                                 p => p.Forms1Id,
-                                                                (x, forms1pGroup) => new { x.r, x.formGroup, forms1pGroup })
+                                                                (x, forms1pGroup) => new { x.r, x.form, forms1pGroup })
                                                      .SelectMany(
                                                          x => x.forms1pGroup.DefaultIfEmpty(),
-                                                         (x, formpGroup) => new { x.r, x.formGroup, formpGroup })
-                                                     .Select(x => new { x.r, x.formGroup, formP = x.formpGroup })
+                                                         (x, formP) => new { x.r, x.form, formP })
                                                      .AsEnumerable()
                                                      .GroupBy(x => x.r.FormNum)
-                                                     .SelectMany(x => x.OrderBy(y => string.IsNullOrEmpty(y.r.FormNum) ? y.formGroup.FormNum1 : y.r.FormNum)
+                                                     .SelectMany(x => x.OrderBy(y => string.IsNullOrEmpty(y.r.FormNum) ? y.form.FormNum1 : y.r.FormNum)
                                                      .Select(y => new ShortFormStringDatesDTO()
                                                      {
                                                           RepairId = y.r.Id,
-                                                          FormNum = y.r.FormNum == null ? y.formGroup.FormNum1 : y.r.FormNum,
+                                                          FormNum = y.r.FormNum == null ? y.form.FormNum1 : y.r.FormNum,
                                                           DateStart = y.r.DateStart == null ? y.formP != null ? y.formP.Date : null : (DateTime?)y.r.DateStart,
                                                           DateEnd = y.r.DateEnd == null ? y.formP != null ? y.formP.Date2 : null : (DateTime?)y.r.DateEnd,
                                                           Prim = y.r.MoreInfo,
@@ -122,7 +121,7 @@ namespace Client_App.Commands.AsyncCommands.ExcelExport.Snk
                     // for the parsed value, so this trimmed string is not used in the filter.
                     formNum = formNum.Trim();
 
-                    List<ShortFormStringDatesDTO> formsWithUniqueFormNums = formsList
+                    List<ShortFormStringDatesDTO> formsWithNumericFormNums = formsList
                                                                  .Where(item =>
                                                                  {
                                                                      // Acts whose number is not a number under invariant
@@ -145,7 +144,7 @@ namespace Client_App.Commands.AsyncCommands.ExcelExport.Snk
                 // FormNum is parsed again as a double for sorting, so "10" sorts after "9" rather
                 // than between "1" and "2" as it would as a string. Missing start, end or work
                 // dates fall back to FirstDateCell instead of staying null.
-                return formsWithUniqueFormNums.Select(x => new ShortFormDTO()
+                return formsWithNumericFormNums.Select(x => new ShortFormDTO()
                 {
                     RepairId = x.RepairId,
                     FormNum = double.TryParse(x.FormNum.Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out var _formNum) ? _formNum : 0,
