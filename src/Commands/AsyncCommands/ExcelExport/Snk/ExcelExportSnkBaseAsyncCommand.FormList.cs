@@ -117,9 +117,6 @@ namespace Client_App.Commands.AsyncCommands.ExcelExport.Snk
                                                           DefectStartDate = y.r.DefectStartDate,
                                                           ReturnVoltageDate = y.r.ReturnVoltageDate
                                                      })).ToList(), cts.Token);
-                    // Only the parameter is reassigned; the lambda below declares its own formNum
-                    // for the parsed value, so this trimmed string is not used in the filter.
-                    formNum = formNum.Trim();
 
                     List<ShortFormStringDatesDTO> formsWithNumericFormNums = formsList
                                                                  .Where(item =>
@@ -128,7 +125,7 @@ namespace Client_App.Commands.AsyncCommands.ExcelExport.Snk
                                                                      // culture are dropped. NumberStyles.Any permits
                                                                      // exponents and thousands separators, so "12.5" and
                                                                      // "1e3" pass, and "12,5" reads as 125.
-                                                                     if (!double.TryParse(item.FormNum.Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out var formNum))
+                                                                     if (!double.TryParse(item.FormNum.Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out var parsedFormNum))
                                                                      {
                                                                          return false;
                                                                      }
@@ -136,7 +133,7 @@ namespace Client_App.Commands.AsyncCommands.ExcelExport.Snk
                                                                      // A number of zero marks an act that must not appear
                                                                      // in the export, so "0" and "0.0" are dropped as
                                                                      // well.
-                                                                     return formNum != 0;
+                                                                     return parsedFormNum != 0;
                                                                  })
                                                                  .DistinctBy(item => item.RepairId)
                                                                  .ToList();
@@ -147,7 +144,7 @@ namespace Client_App.Commands.AsyncCommands.ExcelExport.Snk
                 return formsWithNumericFormNums.Select(x => new ShortFormDTO()
                 {
                     RepairId = x.RepairId,
-                    FormNum = double.TryParse(x.FormNum.Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out var _formNum) ? _formNum : 0,
+                    FormNum = double.TryParse(x.FormNum.Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out var parsedFormNum) ? parsedFormNum : 0,
                     DateStart = x.DateStart == null ? FirstDateCell : DateOnly.FromDateTime((DateTime)x.DateStart),
                     DateEnd = x.DateEnd == null ? FirstDateCell : DateOnly.FromDateTime((DateTime)x.DateEnd),
                     Prim = x.Prim,
