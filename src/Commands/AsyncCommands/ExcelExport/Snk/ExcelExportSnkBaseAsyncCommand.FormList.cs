@@ -24,52 +24,51 @@ namespace Client_App.Commands.AsyncCommands.ExcelExport.Snk
             try
             {
                 // В случае, если тип формы является повторным или нулевая корректировка - получаем список актов первички и корректировок
-                List<int> id_firstFormList;
-                    // First pass only collects form ids; the numeric check on FormNum/FormNum1
-                    // cannot be translated to SQL, so it runs in memory after ToListAsync and is
-                    // bounded by dbOpsTimeoutSec through WaitAsync.
-                    id_firstFormList = await Task.Run(async () => (await db.Repairs
-                                              .Where(r => r.CContractId == snkParams.CContractId 
-                                                          && r.Doer == snkParams.Doer
-                                                          && r.Customer == snkParams.Customer
-                                                          && r.EKau == snkParams.EKau
-                                                          && r.DocTypeId == snkParams.DocType
-                                                          && r.AccessPointId == snkParams.AccessPointId
-                                                          && r.Executor == snkParams.Executor
-                                                          && r.Checker == snkParams.Checker
-                                                          && r.Position == snkParams.Position
-                                                          && r.Deleted == 0
-                                                          && r.Registered == 1
-                                                          && r.DateWork >= firstSnkDate
-                                                          && r.DateWork <= endSnkDate
-                                                          && r.FormNum != null)
-                                              .GroupJoin(db.Forms1s,
-                                                         r => r.Id,
-                                                         f => f.RepairId,
-                                                         (r, forms1Group) => new { r, forms1Group })
-                                              .SelectMany(
-                                                  x => x.forms1Group.DefaultIfEmpty(),
-                                                  (x, form) => new { x.r, form })
-                                              .GroupJoin(db.Forms1ps,
-                                                         x => x.form._id,
-                                                         p => p.Forms1Id,
-                                                         (x, forms1pGroup) => new { x.r, x.form, forms1pGroup })
-                                              .SelectMany(
-                                                  x => x.forms1pGroup.DefaultIfEmpty(),
-                                                  (x, formP) => new { x.r, x.form, formP })
-                                              .Where(x => x.form != null 
-                                                          && (x.r.FormNum.Trim().ToLower() == formNum || x.form.FormNum1.Trim().ToLower() == formNum || ((x.r.FormNum.Trim().ToLower().StartsWith("кс") && x.form.FormType.Trim() == "АВ"))) 
-                                                          && ((x.form.FormNum == null || (!x.form.FormNum.Trim().Contains("/") && !x.form.FormNum.Trim().ToLower().Contains("special") && !x.form.FormNum.Trim().ToLower().Contains("compl")))
-                                                                  && (x.form.FormNum1 == null || (!x.form.FormNum1.Trim().Contains("/") && !x.form.FormNum1.Trim().ToLower().Contains("special") && !x.form.FormNum1.Trim().ToLower().Contains("compl")))) 
-                                              )
-                                              .Select(x => new { x.form._id, x.form.FormNum, x.form.FormNum1 })
-                                              .ToListAsync(cts.Token)
-                                              .WaitAsync(TimeSpan.FromSeconds(dbOpsTimeoutSec), cts.Token))
-                                              .Where(x => (x.FormNum == null || double.TryParse(x.FormNum.Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out _))
-                                                          && (x.FormNum1 == null || double.TryParse(x.FormNum1.Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out _)))
-                                              .Select(x => x._id)
-                                              .Distinct()
-                                              .ToList(), cts.Token);
+                // First pass only collects form ids; the numeric check on FormNum/FormNum1
+                // cannot be translated to SQL, so it runs in memory after ToListAsync and is
+                // bounded by dbOpsTimeoutSec through WaitAsync.
+                List<int> id_firstFormList = await Task.Run(async () => (await db.Repairs
+                                          .Where(r => r.CContractId == snkParams.CContractId 
+                                                      && r.Doer == snkParams.Doer
+                                                      && r.Customer == snkParams.Customer
+                                                      && r.EKau == snkParams.EKau
+                                                      && r.DocTypeId == snkParams.DocType
+                                                      && r.AccessPointId == snkParams.AccessPointId
+                                                      && r.Executor == snkParams.Executor
+                                                      && r.Checker == snkParams.Checker
+                                                      && r.Position == snkParams.Position
+                                                      && r.Deleted == 0
+                                                      && r.Registered == 1
+                                                      && r.DateWork >= firstSnkDate
+                                                      && r.DateWork <= endSnkDate
+                                                      && r.FormNum != null)
+                                          .GroupJoin(db.Forms1s,
+                                                     r => r.Id,
+                                                     f => f.RepairId,
+                                                     (r, forms1Group) => new { r, forms1Group })
+                                          .SelectMany(
+                                              x => x.forms1Group.DefaultIfEmpty(),
+                                              (x, form) => new { x.r, form })
+                                          .GroupJoin(db.Forms1ps,
+                                                     x => x.form._id,
+                                                     p => p.Forms1Id,
+                                                     (x, forms1pGroup) => new { x.r, x.form, forms1pGroup })
+                                          .SelectMany(
+                                              x => x.forms1pGroup.DefaultIfEmpty(),
+                                              (x, formP) => new { x.r, x.form, formP })
+                                          .Where(x => x.form != null 
+                                                      && (x.r.FormNum.Trim().ToLower() == formNum || x.form.FormNum1.Trim().ToLower() == formNum || ((x.r.FormNum.Trim().ToLower().StartsWith("кс") && x.form.FormType.Trim() == "АВ"))) 
+                                                      && ((x.form.FormNum == null || (!x.form.FormNum.Trim().Contains("/") && !x.form.FormNum.Trim().ToLower().Contains("special") && !x.form.FormNum.Trim().ToLower().Contains("compl")))
+                                                              && (x.form.FormNum1 == null || (!x.form.FormNum1.Trim().Contains("/") && !x.form.FormNum1.Trim().ToLower().Contains("special") && !x.form.FormNum1.Trim().ToLower().Contains("compl")))) 
+                                          )
+                                          .Select(x => new { x.form._id, x.form.FormNum, x.form.FormNum1 })
+                                          .ToListAsync(cts.Token)
+                                          .WaitAsync(TimeSpan.FromSeconds(dbOpsTimeoutSec), cts.Token))
+                                          .Where(x => (x.FormNum == null || double.TryParse(x.FormNum.Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out _))
+                                                      && (x.FormNum1 == null || double.TryParse(x.FormNum1.Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out _)))
+                                          .Select(x => x._id)
+                                          .Distinct()
+                                          .ToList(), cts.Token);
 
                 if (id_firstFormList.Count > 0)
                 {
@@ -99,8 +98,8 @@ namespace Client_App.Commands.AsyncCommands.ExcelExport.Snk
                                                      {
                                                           RepairId = y.r.Id,
                                                           FormNum = y.r.FormNum == null ? y.form.FormNum1 : y.r.FormNum,
-                                                          DateStart = y.r.DateStart == null ? y.formP != null ? y.formP.Date : null : (DateTime?)y.r.DateStart,
-                                                          DateEnd = y.r.DateEnd == null ? y.formP != null ? y.formP.Date2 : null : (DateTime?)y.r.DateEnd,
+                                                          DateStart = y.r.DateStart == null ? y.formP != null ? y.formP.Date : null : y.r.DateStart,
+                                                          DateEnd = y.r.DateEnd == null ? y.formP != null ? y.formP.Date2 : null : y.r.DateEnd,
                                                           Prim = y.r.MoreInfo,
                                                           DocTypeDoer = y.r.DocType.DocTypeComplexDoer,
                                                           DocTypeCustomer = y.r.DocType.DocTypeComplexCustomer,
@@ -113,7 +112,7 @@ namespace Client_App.Commands.AsyncCommands.ExcelExport.Snk
                                                           EKau = y.r.EKau.Name,
                                                           DateWork = y.r.DateWork?.ToDateTime(TimeOnly.MinValue),
                                                           FileName = (y.r.FormType == "СкПВ-С" || (y.r.FormType == "СкВВ" && y.r.Psbuildings != null)) 
-                                                                     ? y.r.FileName : (string?)null,
+                                                                     ? y.r.FileName : null,
                                                           DefectStartDate = y.r.DefectStartDate,
                                                           ReturnVoltageDate = y.r.ReturnVoltageDate
                                                      })).ToList(), cts.Token);
@@ -138,30 +137,30 @@ namespace Client_App.Commands.AsyncCommands.ExcelExport.Snk
                                                                  .DistinctBy(item => item.RepairId)
                                                                  .ToList();
 
-                // FormNum is parsed again as a double for sorting, so "10" sorts after "9" rather
-                // than between "1" and "2" as it would as a string. Missing start, end or work
-                // dates fall back to FirstDateCell instead of staying null.
-                return formsWithNumericFormNums.Select(x => new ShortFormDTO()
-                {
-                    RepairId = x.RepairId,
-                    FormNum = double.TryParse(x.FormNum.Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out var parsedFormNum) ? parsedFormNum : 0,
-                    DateStart = x.DateStart == null ? FirstDateCell : DateOnly.FromDateTime((DateTime)x.DateStart),
-                    DateEnd = x.DateEnd == null ? FirstDateCell : DateOnly.FromDateTime((DateTime)x.DateEnd),
-                    Prim = x.Prim,
-                    DocTypeDoer = x.DocTypeDoer,
-                    DocTypeCustomer = x.DocTypeCustomer,
-                    Reason = x.Reason,
-                    Ps = x.Ps,
-                    PsFidersId = x.PsFidersId,
-                    WarrantyCase = x.WarrantyCase,
-                    DispatcherNumber = x.DispatcherNumber,
-                    Affiliation = x.Affiliation,
-                    EKau = x.EKau,
-                    DateWork = x.DateWork == null ? FirstDateCell : DateOnly.FromDateTime((DateTime)x.DateWork),
-                    FileName = x.FileName,
-                    DefectStartDate = x.DefectStartDate,
-                    ReturnVoltageDate = x.ReturnVoltageDate
-                }).OrderBy(x => x.FormNum).ToList();
+                    // FormNum is parsed again as a double for sorting, so "10" sorts after "9" rather
+                    // than between "1" and "2" as it would as a string. Missing start, end or work
+                    // dates fall back to FirstDateCell instead of staying null.
+                    return formsWithNumericFormNums.Select(x => new ShortFormDTO()
+                    {
+                        RepairId = x.RepairId,
+                        FormNum = double.TryParse(x.FormNum.Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out var parsedFormNum) ? parsedFormNum : 0,
+                        DateStart = x.DateStart == null ? FirstDateCell : DateOnly.FromDateTime((DateTime)x.DateStart),
+                        DateEnd = x.DateEnd == null ? FirstDateCell : DateOnly.FromDateTime((DateTime)x.DateEnd),
+                        Prim = x.Prim,
+                        DocTypeDoer = x.DocTypeDoer,
+                        DocTypeCustomer = x.DocTypeCustomer,
+                        Reason = x.Reason,
+                        Ps = x.Ps,
+                        PsFidersId = x.PsFidersId,
+                        WarrantyCase = x.WarrantyCase,
+                        DispatcherNumber = x.DispatcherNumber,
+                        Affiliation = x.Affiliation,
+                        EKau = x.EKau,
+                        DateWork = x.DateWork == null ? FirstDateCell : DateOnly.FromDateTime((DateTime)x.DateWork),
+                        FileName = x.FileName,
+                        DefectStartDate = x.DefectStartDate,
+                        ReturnVoltageDate = x.ReturnVoltageDate
+                    }).OrderBy(x => x.FormNum).ToList();
                 }
 
                 // Reached only when the first pass found no ids, and it returns an empty list, not
